@@ -1,0 +1,22 @@
+using UnityEngine;
+
+public class MapBorders : MonoBehaviour
+{
+
+    private void OnTriggerExit(Collider other)
+    {
+       
+        if (other.CompareTag("Player"))
+        {
+            other.gameObject.GetComponent<MovementAndAnimationPlayerController>().UnlockCursor();
+            other.gameObject.GetComponent<MovementAndAnimationPlayerController>().DisableMovement();
+            this.gameObject.transform.GetChild(0).gameObject.SetActive(true);
+        }
+            
+            
+    }
+
+
+   
+    
+}
