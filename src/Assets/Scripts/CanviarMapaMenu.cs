@@ -49,7 +49,7 @@ public class CanviarMapaMenu : MonoBehaviour
 
     private bool CheckCurrentScene(string nameScene)
     {
-        return SceneManager.GetActiveScene().name.Equals(nameScene);
+        return SceneManager.GetActiveScene().name.Equals(nameScene + "Scene");
         
     }
 
