@@ -23,9 +23,9 @@ public class InputAction
     public static void Feed(string path, Vector2 value)
     {
         var context = new CallbackContext { value = value };
+        bool pressed = value.x != 0 || value.y != 0;
         foreach (var action in live.Where(a => a.path == path).ToList())
         {
-            bool pressed = value.x != 0 || value.y != 0;
             if (pressed) action.started?.Invoke(context);
             (pressed ? action.performed : action.canceled)?.Invoke(context);
         }
