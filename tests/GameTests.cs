@@ -57,10 +57,14 @@ public class GameTests
         Run("wait 20");
         Assert.Equal(2, Enemies.Length);
         Game.maxEnemies = 3;
-        Array.ForEach(GameObject.FindGameObjectsWithTag("Segment"), road => GameObject.Destroy(road));
+        var roads = GameObject.FindGameObjectsWithTag("Segment");
+        Array.ForEach(roads, road => road.SetActive(false));
         Run("wait 11");
         Assert.Equal(2, Enemies.Length);
         Assert.Contains("ArgumentOutOfRangeException", log.ToString());
+        Array.ForEach(roads, road => road.SetActive(true));
+        Run("wait 10");
+        Assert.Equal(3, Enemies.Length);
     }
 
     [Fact]

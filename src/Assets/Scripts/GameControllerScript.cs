@@ -119,12 +119,12 @@ public class GameControllerScript : MonoBehaviour
                     Debug.Log("No s'ha spawnejat cap enemic");
                     break;
             }
+            currentEnemies++;
             }
             catch (Exception e) {
                 Debug.Log(e);
             }
             
-            currentEnemies++;
           
         }
 
