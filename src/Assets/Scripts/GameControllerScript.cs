@@ -39,8 +39,7 @@ public class GameControllerScript : MonoBehaviour
     {
         GameObject[] segments;
         segments = GameObject.FindGameObjectsWithTag("Segment");
-        int lenghtSegments = segments.Length;
-        int randomInt = new System.Random().Next(0, lenghtSegments);
+        int randomInt = new System.Random().Next(0, segments.Length);
         Vector3 randomSegmentPosition = segments[randomInt].transform.position;
         randomSegmentPosition.y += 2;
 
@@ -89,8 +88,7 @@ public class GameControllerScript : MonoBehaviour
         if (currentEnemies < maxEnemies)
         {
             int randomEnemy = new System.Random().Next(0, 4);
-            int lenghtRoads = spawnableRoads.Count;
-            int randomInt = new System.Random().Next(0, lenghtRoads);
+            int randomInt = new System.Random().Next(0, spawnableRoads.Count);
 
             try
             {
