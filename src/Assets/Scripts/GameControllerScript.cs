@@ -54,32 +54,32 @@ public class GameControllerScript : MonoBehaviour
     void LookPlayersNearRoads()
     {
         Vector3 pos = player.transform.position;
-        Collider[] cols = Physics.OverlapSphere(pos, 150);
-        Collider[] cols2 = Physics.OverlapSphere(pos, 50);
-        List<Collider> spawnableRoads1 = new List<Collider>();
-        List<Collider> spawnableRoads2 = new List<Collider>();
+        Collider[] colsInReach = Physics.OverlapSphere(pos, 150);
+        Collider[] colsTooClose = Physics.OverlapSphere(pos, 50);
+        List<Collider> roadsInReach = new List<Collider>();
+        List<Collider> roadsTooClose = new List<Collider>();
         
 
 
-        for (int i = 0; i < cols.Length; i++)
+        for (int i = 0; i < colsInReach.Length; i++)
         {
-            if (cols[i].gameObject.tag == "Segment")
+            if (colsInReach[i].gameObject.tag == "Segment")
             {
                 
-                spawnableRoads1.Add(cols[i]);
+                roadsInReach.Add(colsInReach[i]);
             }
         }
 
-        for (int i = 0; i < cols2.Length; i++)
+        for (int i = 0; i < colsTooClose.Length; i++)
         {
-            if (cols2[i].gameObject.tag == "Segment")
+            if (colsTooClose[i].gameObject.tag == "Segment")
             {
-                spawnableRoads2.Add(cols2[i]);
+                roadsTooClose.Add(colsTooClose[i]);
             }
         }
 
 
-        spawnableRoads = spawnableRoads1.Except(spawnableRoads2).ToList();
+        spawnableRoads = roadsInReach.Except(roadsTooClose).ToList();
 
     }
 
