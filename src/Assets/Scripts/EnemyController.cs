@@ -19,7 +19,7 @@ public class EnemyController : MonoBehaviour
     int randomWalk;
 
     NavMeshAgent navMeshAgent;
-    GameObject movePositionTransform;
+    GameObject target;
 
     public int maxHealth = 100;
     int currentHealth;
@@ -57,7 +57,7 @@ public class EnemyController : MonoBehaviour
 
         navMeshAgent.isStopped = true;
         currentHealth = maxHealth;
-        movePositionTransform = GameObject.FindWithTag("Player");
+        target = GameObject.FindWithTag("Player");
     }
 
     void OnTriggerStay(Collider other)
@@ -117,7 +117,7 @@ public class EnemyController : MonoBehaviour
     void Attack()
     {
         bool isCloseEnough = animator.GetBool(isCloseEnoughHash);
-        float distanceToPlayer = Vector3.Distance(transform.position, movePositionTransform.transform.position);
+        float distanceToPlayer = Vector3.Distance(transform.position, target.transform.position);
 
 
         if (Time.time > nextAttack && !isCloseEnough && distanceToPlayer < attackDistance)
@@ -154,7 +154,7 @@ public class EnemyController : MonoBehaviour
     {
         if (!isPlayerDead)
         {
-            navMeshAgent.destination = movePositionTransform.transform.position;
+            navMeshAgent.destination = target.transform.position;
             Attack();
         }
         
