@@ -22,7 +22,7 @@ public class CameraControllerScript : MonoBehaviour
     {
         cameraInput = new CameraInput();
 
-        target = this.transform.parent.gameObject.transform;
+        target = this.transform.parent;
 
         cameraInput.CameraControls.Move.started += onMovementInput;
         cameraInput.CameraControls.Move.performed += onMovementInput;
@@ -71,7 +71,7 @@ public class CameraControllerScript : MonoBehaviour
         rotationY = currentMovementInput.y * sensitivity * Time.deltaTime;
 
 
-        this.transform.RotateAround(target.transform.position, Vector3.up, rotationX);  
+        this.transform.RotateAround(target.position, Vector3.up, rotationX);  
        
     }
 

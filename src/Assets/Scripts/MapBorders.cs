@@ -10,7 +10,7 @@ public class MapBorders : MonoBehaviour
         {
             other.gameObject.GetComponent<MovementAndAnimationPlayerController>().UnlockCursor();
             other.gameObject.GetComponent<MovementAndAnimationPlayerController>().DisableMovement();
-            this.gameObject.transform.GetChild(0).gameObject.SetActive(true);
+            this.transform.GetChild(0).gameObject.SetActive(true);
         }
             
             
